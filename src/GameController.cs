@@ -235,6 +235,7 @@ public class GameController : MonoBehaviour {
 		} else {
 			scoreToString = score;
 		}
+		scoreText.text = ((int)scoreToString).ToString();
 	}
 
 	public void _Save()
