@@ -78,6 +78,7 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public bool CompareTag(string tag) => this.tag == tag;
+		public static GameObject Find(string name) => Host.Live().FirstOrDefault(g => g.name == name);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag).ToArray();
 	}
