@@ -69,8 +69,11 @@ public static class Scenes
 		analytics.YoutubeMM = Button("Youtube", canvas);
 
 		RateAs rate = rateWindow.AddComponent<RateAs>();
-		rate.starsOn = Enumerable.Range(0, 5).Select(i => Obj("Star on " + i, parent: rateWindow)).ToArray();
-		rate.starsOff = Enumerable.Range(0, 5).Select(i => Button("Star " + (i + 1), rateWindow, () => rate.RateAsButton(i + 1)).gameObject).ToArray();
+		// Star i, lit or not, rates the game at i.
+		Func<int, GameObject> star = i => Button("Star " + i, rateWindow, () => rate.RateAsButton(i)).gameObject;
+		rate.starsOn = Enumerable.Range(1, 5).Select(star).ToArray();
+		rate.starsOff = Enumerable.Range(1, 5).Select(star).ToArray();
+		Array.ForEach(rate.starsOn, s => s.SetActive(false));
 		ShowHide showHide = canvas.AddComponent<ShowHide>();
 		showHide.menu = new[] { rateWindow };
 		showHide.btns = new[] { Button("Back", canvas, () => rateWindow.SetActive(false)).gameObject };

@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			List<Behaviour> turnedOff = value ? new List<Behaviour>() : Host.Behaviours(Subtree().Where(g => g.live)).Where(b => b.enabled).ToList();
+			List<Behaviour> turnedOff = value ? new List<Behaviour>() : Host.Behaviours(Subtree().Where(g => g.live)).Where(b => b.enabled && b.awoken).ToList();
 			activeSelf = value;
 			turnedOff.ForEach(b => Host.Send(b, "OnDisable"));
 		}
@@ -101,7 +101,7 @@ namespace UnityEngine
 			get => isEnabled;
 			set
 			{
-				bool turnedOff = isEnabled && !value && gameObject.live;
+				bool turnedOff = isEnabled && !value && awoken && gameObject.live;
 				isEnabled = value;
 				if (turnedOff) Host.Send(this, "OnDisable");
 			}
