@@ -50,6 +50,7 @@ public static class Scenes
 			new Challenge { name = "Survive 20 seconds", difficulty = 0, neededTime = 20 },
 			new Challenge { name = "Take down a police car", difficulty = 1, neededChasers = 1 },
 			new Challenge { name = "Run 300 meters", difficulty = 2, neededDistance = 300 },
+			new Challenge { name = "Run 100 meters", difficulty = 1, neededDistance = 100 },
 		};
 		return gc;
 	}

@@ -136,7 +136,7 @@ public class GameControllerTests : SceneTest
 		PlayerPrefs.SetInt("challenge0", 1);
 		PlayerPrefs.SetInt("skipChallenge", 2);
 		Game();
-		Assert.Equal(new[] { 1, 2, 3 }, gc.selectedChallenges.Select(c => c.index));
+		Assert.Equal(new[] { 1, 2, 4 }, gc.selectedChallenges.Select(c => c.index));
 		Assert.Equal(-1, PlayerPrefs.GetInt("skipChallenge"));
 		Die();
 		UIController ui = UIController.Instance;

@@ -76,12 +76,14 @@ public class WorldTests : SceneTest
 	{
 		Game();
 		gc.pl.speed = 0;
-		// A second controller touches it in the same frames: still one cub.
-		gc.pl.gameObject.AddComponent<CharacterController>().radius = 1;
 		Egg egg = Object.FindObjectOfType<Egg>();
-		Seconds(1);
-		Assert.InRange(egg.progressBar.fillAmount, 0.3f, 0.5f);
-		Seconds(2);
+		Seconds(2.5f);
+		Assert.Equal(0.5f, egg.progressBar.fillAmount, 1);
+		// A second controller touches it in the same frame as the one that hatches it: still one cub.
+		gc.pl.gameObject.AddComponent<CharacterController>().radius = 1;
+		Run(2);
+		egg.progress = 99.9f;
+		Run(2);
 		Assert.True(egg == null);
 		Assert.Equal(1, gc.pl.chicks);
 	}
