@@ -11,8 +11,8 @@ public static class Program
 	public static void Main()
 	{
 		Application.companyName = "GBN";
-		Application.productName = "Puma Run";
-		Application.bundleIdentifier = "com.example.pumarun";
+		Application.productName = "Game";
+		Application.bundleIdentifier = "com.example.game";
 		UnityEngine.Random.InitState(7);
 		Scenes.Register();
 		Application.LoadLevel(0);

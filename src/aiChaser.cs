@@ -21,7 +21,6 @@ public class aiChaser : MonoBehaviour {
 			if (health <= 0 && enabled) {
 				// Disabled is read as dead by the cubs.
 				enabled = false;
-				agent.Stop ();
 				GameController.Instance.levelStats.chasers++;
 			}
 		}

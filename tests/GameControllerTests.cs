@@ -117,12 +117,15 @@ public class GameControllerTests : SceneTest
 	{
 		PlayerPrefs.SetInt("money", 10);
 		Game();
+		Object.Instantiate(Object.FindObjectOfType<Egg>().chickPrefab);
+		Run(2);
 		gc.levelStats.distance = 200;
 		gc.pl.totalTime = 60;
 		gc.score = 500;
 		Die();
 		Scenes.Tap("Collect");
-		Assert.Equal(170, gc.Money);
+		Assert.Equal(180, gc.Money);
+		Assert.Equal(1, PlayerPrefs.GetInt("MaxChicks"));
 		Assert.Equal(200, PlayerPrefs.GetInt("MaxDistance"));
 		Assert.Equal(60, PlayerPrefs.GetInt("MaxTime"));
 		Assert.Equal(500, PlayerPrefs.GetInt("topScore"));

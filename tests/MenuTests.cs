@@ -42,23 +42,23 @@ public class MenuTests : SceneTest
 	public void RatingLightsStarsOpensMailStoreOrAmazonAndResetsOnClose()
 	{
 		Application.companyName = "GBN";
-		Application.productName = "Puma";
-		Application.bundleIdentifier = "com.example.puma";
+		Application.productName = "Game";
+		Application.bundleIdentifier = "com.example.game";
 		Load(0);
 		Scenes.Tap("Rate");
 		Run(1);
 		RateAs rate = Object.FindObjectOfType<RateAs>();
 		Scenes.Tap("Star 2");
-		Assert.Equal("mailto:rating08@mail.example?subject=Puma&body=I rate this game at 2", Application.openedURL);
+		Assert.Equal("mailto:rating08@mail.example?subject=Game&body=I rate this game at 2", Application.openedURL);
 		Assert.Equal(new[] { true, true, false, false, false }, rate.starsOn.Select(s => s.activeSelf));
 		Scenes.Tap("Star 4");
-		Assert.Equal("market://details?id=com.example.puma", Application.openedURL);
+		Assert.Equal("market://details?id=com.example.game", Application.openedURL);
 		Application.companyName = "Someone Else";
 		Scenes.Tap("Star 1");
-		Assert.Equal("mailto:?subject=Puma&body=I rate this game at 1", Application.openedURL);
+		Assert.Equal("mailto:?subject=Game&body=I rate this game at 1", Application.openedURL);
 		Application.companyName = "Amazing Games";
 		Scenes.Tap("Star 5");
-		Assert.Equal("http://www.amazon.com/gp/mas/dl/android?p=com.example.puma", Application.openedURL);
+		Assert.Equal("http://www.amazon.com/gp/mas/dl/android?p=com.example.game", Application.openedURL);
 		Scenes.Tap("Back");
 		Assert.All(rate.starsOn, s => Assert.False(s.activeSelf));
 		Assert.All(rate.starsOff, s => Assert.True(s.activeSelf));
@@ -67,8 +67,6 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void ResizerMovesButtonsByTheAspectAndAgainOnU()
 	{
-		Screen.width = 1920;
-		Screen.height = 1080;
 		Load(0);
 		Transform play = GameObject.Find("Play").transform;
 		Assert.Equal(400, play.position.x, 2);
