@@ -3,7 +3,7 @@ using UnityEngine.AI;
 
 /// <summary>
 /// Police bot: drives at the player when it comes near, becomes the flock's target and, when its
-/// health runs out, stops and counts as a chaser taken down.
+/// health runs out, gives up the chase and counts as a chaser taken down.
 /// </summary>
 public class aiChaser : MonoBehaviour {
 
