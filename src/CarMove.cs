@@ -28,10 +28,14 @@ public class CarMove : MonoBehaviour {
         trans.transform.localPosition = Vector3.down;
 
         Wp = GameObject.FindGameObjectsWithTag("WP");
+        // The start waypoint must lie within 10 units (squared distance 100): a car with none
+        // that near is removed, else it keeps drawing until one does.
+        if (System.Array.TrueForAll(Wp, wp => (wp.transform.position - transform.position).sqrMagnitude > 100)) {
+            Destroy(gameObject);
+            return;
+        }
         WpCur = Wp[Random.Range(0, Wp.Length)].gameObject;
 
-        // The start waypoint must lie within 10 units (squared distance 100), so it keeps drawing
-        // until one does.
         while ((WpCur.transform.position - transform.position).sqrMagnitude > 100) {
             WpCur = Wp[Random.Range(0, Wp.Length)].gameObject;
         }

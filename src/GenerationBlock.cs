@@ -105,7 +105,7 @@ public class GenerationBlock : MonoBehaviour
 			GameObject car = (GameObject)Instantiate(carPasive[Random.Range(0, carPasive.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
 			car.transform.eulerAngles = new Vector3 (0, 90 * Random.Range(0, 4), 0);
 		}
-		if (Random.Range(0, 100) < 15) {
+		if (carBot.Length > 0 && Random.Range(0, 100) < 15) {
 			GameObject car = (GameObject)Instantiate(carBot[Random.Range(0, carBot.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
 		}
 	}

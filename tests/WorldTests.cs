@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
@@ -69,6 +71,13 @@ public class WorldTests : SceneTest
 		bare.AddComponent<CarMove>();
 		Run(1);
 		Assert.True(bare == null);
+
+		// No waypoint within 10 units: the car is removed, and its Start returns.
+		GameObject lost = new GameObject("Car far from every waypoint");
+		lost.AddComponent<NavMeshAgent>();
+		lost.AddComponent<CarMove>().models = new[] { new GameObject("Lost model") };
+		Assert.True(Task.Run(() => Run(1)).Wait(5000));
+		Assert.True(lost == null);
 	}
 
 	[Fact]
