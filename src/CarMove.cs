@@ -23,9 +23,9 @@ public class CarMove : MonoBehaviour {
         player = GameObject.FindGameObjectWithTag("Player");
         GameObject car = models.RandomItem();
 
-        GameObject trans = Instantiate(car) as GameObject;
-        trans.transform.parent = transform;
-        trans.transform.localPosition = Vector3.down;
+        GameObject model = Instantiate(car);
+        model.transform.parent = transform;
+        model.transform.localPosition = Vector3.down;
 
         Wp = GameObject.FindGameObjectsWithTag("WP");
         // The start waypoint must lie within 10 units (squared distance 100): a car with none

@@ -22,7 +22,7 @@ public class GenerationBlock : MonoBehaviour
 		if (Random.value < 0.15f) {
 			if(carBot.Length > 0)
 			{
-				GameObject car = (GameObject)Instantiate(carBot[Random.Range(0, carBot.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
+				Instantiate(carBot[Random.Range(0, carBot.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
 			}
 		}
 		StartCoroutine (SpawnCars ());
@@ -82,7 +82,7 @@ public class GenerationBlock : MonoBehaviour
 
 	void SpawnCar()
 	{
-		GameObject car = (GameObject)Instantiate(carPasive.RandomItem(), carSpawnPos.RandomItem().position, Quaternion.identity);
+		GameObject car = Instantiate(carPasive.RandomItem(), carSpawnPos.RandomItem().position, Quaternion.identity);
 		car.transform.eulerAngles = new Vector3 (0, 90 * Random.Range(0, 4), 0);
 		car.GetComponent<aiPasiveCar>().generator = this;
 
@@ -102,11 +102,11 @@ public class GenerationBlock : MonoBehaviour
 	void OnBecameInvisible()
 	{
 		if (Random.Range(0, 100) < 60) {
-			GameObject car = (GameObject)Instantiate(carPasive[Random.Range(0, carPasive.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
+			GameObject car = Instantiate(carPasive[Random.Range(0, carPasive.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
 			car.transform.eulerAngles = new Vector3 (0, 90 * Random.Range(0, 4), 0);
 		}
 		if (carBot.Length > 0 && Random.Range(0, 100) < 15) {
-			GameObject car = (GameObject)Instantiate(carBot[Random.Range(0, carBot.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
+			Instantiate(carBot[Random.Range(0, carBot.Length)], carSpawnPos[Random.Range(0, carSpawnPos.Length)].position, Quaternion.identity);
 		}
 	}
 }

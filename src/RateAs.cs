@@ -34,8 +34,7 @@ public class RateAs : MonoBehaviour
     /// </summary>
     private string GetEmail()
     {
-        string mail = string.Empty;
-        mail = Application.companyName;
+        string mail = Application.companyName;
         // Lowercased with spaces removed, so "A B" and "ab" hit the same case.
         mail = mail.ToLower().Trim().Replace(" ", string.Empty);
         switch (mail)
