@@ -4,7 +4,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 public class GenerationBlock : MonoBehaviour 
 {
-	private bool use;
+	private bool neighboursFilled;
 	public Transform[] carSpawnPos;
 	public GameObject[] carPasive;
 	public GameObject[] carBot;
@@ -65,18 +65,18 @@ public class GenerationBlock : MonoBehaviour
 		if (coll.CompareTag ("Player")) {
 			// Only the first time the player enters a block does it try to fill the eight
 			// neighbouring cells, 130 units apart.
-			if (!use) {
-				Explosion (new Vector3 (transform.position.x - 130, 0, transform.position.z), 10);
-				Explosion (new Vector3 (transform.position.x + 130, 0, transform.position.z), 10);
-				Explosion (new Vector3 (transform.position.x, 0, transform.position.z + 130), 10);
-				Explosion (new Vector3 (transform.position.x, 0, transform.position.z - 130), 10);
-				Explosion (new Vector3 (transform.position.x + 130, 0, transform.position.z + 130), 10);
-				Explosion (new Vector3 (transform.position.x + 130, 0, transform.position.z - 130), 10);
-				Explosion (new Vector3 (transform.position.x - 130, 0, transform.position.z + 130), 10);
-				Explosion (new Vector3 (transform.position.x - 130, 0, transform.position.z - 130), 10);
+			if (!neighboursFilled) {
+				SpawnBlockIfFree (new Vector3 (transform.position.x - 130, 0, transform.position.z), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x + 130, 0, transform.position.z), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x, 0, transform.position.z + 130), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x, 0, transform.position.z - 130), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x + 130, 0, transform.position.z + 130), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x + 130, 0, transform.position.z - 130), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x - 130, 0, transform.position.z + 130), 10);
+				SpawnBlockIfFree (new Vector3 (transform.position.x - 130, 0, transform.position.z - 130), 10);
 
 			}
-			use = true;
+			neighboursFilled = true;
 		}
 	}
 
@@ -89,7 +89,7 @@ public class GenerationBlock : MonoBehaviour
 		spawnedCars++;
 	}
 
-	void Explosion(Vector3 center, float radius)
+	void SpawnBlockIfFree(Vector3 center, float radius)
 	{
 		Collider[] cols = Physics.OverlapSphere (center, radius);
 		// A block is placed only where the sphere overlaps nothing, so existing neighbours are not

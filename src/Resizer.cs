@@ -6,33 +6,33 @@ using UnityEngine;
 public class Resizer : MonoBehaviour {
 	public float w = 4f;
 	public float h = 3f;
-	float k=1f;
+	float designAspect=1f;
 	public GameObject[] btn;
-	Vector3[] vbtn;
-	float cw,ch;
-	float ck;
+	Vector3[] btnPositions;
+	float screenWidth,screenHeight;
+	float screenAspect;
 	
 	
 	public void ResizeGUI () {
-		k = w/h;
-		cw = Screen.width;
-		ch = Screen.height;
-		ck = cw/ch;
+		designAspect = w/h;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
+		screenAspect = screenWidth/screenHeight;
 		//-----------------------------------------------btn
 		for (int i = 0; i<btn.Length; i++)
 		{
 			// Only x changes. A 16:9 screen against a 4:3 design multiplies x by 1.778/1.333 ≈
 			// 1.33.
-			btn[i].transform.position = new Vector3(vbtn[i].x*ck/k, vbtn[i].y, vbtn[i].z);
+			btn[i].transform.position = new Vector3(btnPositions[i].x*screenAspect/designAspect, btnPositions[i].y, btnPositions[i].z);
 		}
 	}
 	
 	public void Awake () {
-		vbtn = new Vector3[btn.Length];	
+		btnPositions = new Vector3[btn.Length];	
 		for (int i = 0; i<btn.Length; i++)
 		{
 			// Positions are cached once, so repeated resizes never compound.
-			vbtn[i] = btn[i].transform.position;
+			btnPositions[i] = btn[i].transform.position;
 		}	
 		ResizeGUI();
 	}	
